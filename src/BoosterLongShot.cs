@@ -1,0 +1,113 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Sfs2X.Entities.Data;
+
+public class BoosterLongShot : BoosterBase
+{
+	private List<PawnScript> enemyPawns;
+
+	public BoosterLongShot()
+	{
+
+	}
+
+	public override void Activate(PawnColor myColor, 
+								  List<PawnScript> myBoardPawns, List<PawnScript> otherPlayersBoardPawns,
+	                              List<PositionScript> bombPositions)
+
+	{
+		enemyPawns = otherPlayersBoardPawns;
+	}
+
+	public override void Target(GameObject target, bool isPlayer)
+	{
+		PawnScript targetedPawn = target.GetComponent<PawnScript>();
+			
+		targetedPawn = targetedPawn.PreviousPosition.GetPawnAtPositionForBooster(BoosterType.LongShot);
+			
+		if(targetedPawn != null && targetedPawn.PositionIndex < 28)
+		{
+			if(isPlayer)
+			{
+				SFSObject paramObj = new SFSObject();
+				PlayerObject player = PlayerObject.Players[targetedPawn.Color];
+				int playerPosition = player.ServerPlayerPosition;
+				int pawnNumber = (int)targetedPawn.movementColor + 1;
+					
+				// Unique id of pawn is optainable  from string concatenation of player position (as seen on server) and pawn number.
+				paramObj.PutUtfString("targetPawnId", string.Format("{0}{1}", playerPosition, pawnNumber));
+				
+				paramObj.PutInt("boosterType", (int)BoosterType.LongShot);
+					
+				MainServerConnection.instance.SendBoosterRequest("useBooster", paramObj);
+			}
+			else
+			{
+				targetedPawn.ShootWithLongShot();
+			}
+		}
+	}
+
+	public override bool IsValidTarget(GameObject target)
+	{
+		bool isValid = false;
+		
+		PawnScript targetPawn = target.GetComponent<PawnScript>();
+		
+		if(targetPawn.PositionIndex != -1)
+		{
+			targetPawn = targetPawn.PreviousPosition.GetPawnAtPositionForBooster(BoosterType.LongShot);
+			
+			if(targetPawn != null && targetPawn.PositionIndex < 28)
+			{
+				isValid = enemyPawns.Contains(targetPawn);
+
+				if(isValid)
+				{
+					if(targetPawn.BoosterRemaining(BoosterType.Shield) > 0|| targetPawn.Attribute == PawnAttribute.Bomb)
+					{
+						isValid = false;
+					}
+				}
+			}
+		}
+		
+		return isValid;
+	}
+	
+	public override void Cancel()
+	{
+		// no-op
+	}
+
+	public override GameObject GetTargetForServerResponse(SFSObject paramObj)
+	{
+		GameObject target = null;
+		
+		string pawnId = paramObj.GetUtfString("pawnId");
+		
+		// pawn id uniquely represented by two digits - first representing the player position (as seen on server) and second representing the pawn number.
+		
+		if(pawnId.Length == 2)
+		{
+			int playerPosition = (int)(char.GetNumericValue(pawnId[0]));
+			int pawnNumber = (int)(char.GetNumericValue(pawnId[1]));
+			
+			PlayerObject player = PlayerObject.GetPlayerObjectForServerPosition(playerPosition);
+			
+			if(player != null)
+			{
+				PawnScript pawn = player.GetPawnWithNumber(pawnNumber);
+				
+				if(pawn != null)
+				{
+					target = pawn.gameObject;
+				}
+				else Debug.LogError("Failed to find pawn with number " + pawnNumber);
+			}
+			else Debug.LogError("Failed to find player with number " + playerPosition);
+		}
+		
+		return target;
+	}
+}

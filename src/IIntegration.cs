@@ -1,0 +1,5 @@
+public interface IIntegration
+{
+    void StartIntegration(IntegrationManager.WindowsPlatform platform);
+    void ShowAd();
+}

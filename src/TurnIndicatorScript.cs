@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class TurnIndicatorScript : MonoBehaviour {
+	public PawnColor color;
+}
