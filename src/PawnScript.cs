@@ -496,7 +496,7 @@ public class PawnScript : MonoBehaviour
 				foreach (Material mat in StaticPawnRenderer.materials){
 					Color c = mat.color;
 					c.a = is_ghost ? 0.5f : 1.0f;
-					Color emi = is_ghost ? c * Color.gray : Color.black; 
+					Color emi = is_ghost ? c * UnityEngine.Color.gray : UnityEngine.Color.black; 
 					mat.SetColor("_Emission", emi);
 					mat.SetColor("_Color", c);
 				}
@@ -506,7 +506,7 @@ public class PawnScript : MonoBehaviour
 				foreach (Material mat in AnimatedPawnRenderer.materials){
 					Color c = mat.color;
 					c.a = is_ghost ? 0.5f : 1.0f;
-					Color emi = is_ghost ? c * Color.gray : Color.black; 
+					Color emi = is_ghost ? c * UnityEngine.Color.gray : UnityEngine.Color.black; 
 					mat.SetColor("_Emission", emi);
 					mat.SetColor("_Color", c);
 				}
@@ -516,7 +516,7 @@ public class PawnScript : MonoBehaviour
 				foreach (Material mat in GunRenderer.materials){
 					Color c = mat.color;
 					c.a = is_ghost ? 0.5f : 1.0f;
-					Color emi = is_ghost ? c * Color.gray : Color.black; 
+					Color emi = is_ghost ? c * UnityEngine.Color.gray : UnityEngine.Color.black; 
 					mat.SetColor("_Emission", emi);
 					mat.SetColor("_Color", c);
 				}

@@ -27,7 +27,7 @@ public class PlayerObject
         {
             if (pawn.color == color)
             {
-                if (pawn.movementColor == PawnMovementColor.Red)
+                if (pawn.movementColor == PawnMovementColor.Green)
                 {
                     fastPawn = pawn;
                 }

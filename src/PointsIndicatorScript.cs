@@ -6,8 +6,6 @@ using UnityEngine.UI;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 
-using GameTroopers;
-
 /// <summary>
 /// Class that makes the animation for the points indicator.
 /// The indicator moves in the specified direction for some

@@ -1,0 +1,8 @@
+public class IntegrationManager
+{
+	public enum WindowsPlatform
+	{
+		WindowsStore,
+		WindowsPhone
+	}
+}
