@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,10 +9,12 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
 	public const string ChooseBoosters = "ChooseBoostersScene";
+	public const string Game = "GameScene";
 
 	public static void Register()
 	{
 		Engine.RegisterScene(ChooseBoosters, BuildChooseBoostersScene);
+		Engine.RegisterScene(Game, BuildGameScene);
 	}
 
 	/// <summary>
@@ -19,6 +22,10 @@ public static partial class Scenes
 	/// </summary>
 	private static void AddPersistentObjects()
 	{
+		if (MainServerConnection.instance == null)
+		{
+			Add<MainServerConnection>("Server Connection");
+		}
 		if (PlayerProfileScript.instance == null)
 		{
 			Add<PlayerProfileScript>("Player Profile");
@@ -43,5 +50,30 @@ public static partial class Scenes
 	private static T Add<T>(string name, GameObject parent = null) where T : Component, new()
 	{
 		return Add(name, parent).AddComponent<T>();
+	}
+
+	private static Button AddButton(string name, GameObject parent, Action onClick)
+	{
+		Button button = Add<Button>(name, parent);
+		button.gameObject.AddComponent<Image>();
+		Add<Text>("Text", button.gameObject);
+		button.onClick.AddListener(onClick);
+		return button;
+	}
+
+	/// <summary>
+	/// An AudioSource and a SoundScript whose clips are blank placeholders named after their fields.
+	/// </summary>
+	private static SoundScript AddSounds(GameObject gameObj)
+	{
+		gameObj.AddComponent<AudioSource>();
+		SoundScript sounds = gameObj.AddComponent<SoundScript>();
+		foreach (FieldInfo field in typeof(SoundScript).GetFields())
+		{
+			AudioClip clip = new AudioClip();
+			clip.name = field.Name;
+			field.SetValue(sounds, clip);
+		}
+		return sounds;
 	}
 }

@@ -403,6 +403,7 @@ public class BoosterManagerScript : MonoBehaviour
 		
 		if(type == BoosterType.LuckyShot)
 		{
+			MainServerConnection.instance.ExtensionEventFinished(0f);
 			return;
 		}
 		

@@ -165,6 +165,9 @@ public class GameSceneScript : MonoBehaviour
 	/// <param name="paramObj">Parameter object.</param>
 	public void OnBoosterEndResponse(SFSObject paramObj)
 	{
+		string pawnId = paramObj.GetUtfString("pawnId");
+		PlayerObject player = PlayerObject.GetPlayerObjectForServerPosition((int)char.GetNumericValue(pawnId[0]));
+		player.GetPawnWithNumber((int)char.GetNumericValue(pawnId[1])).StopBoosterOnServerResponse((BoosterType)paramObj.GetInt("boosterType"));
 	}
 	
 	/// <summary>

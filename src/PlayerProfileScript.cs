@@ -20,6 +20,7 @@ public class PlayerProfileScript : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		DontDestroyOnLoad(this.gameObject);
 	}
 
 	public void ChooseBoosterForNextGame(BoosterType type, out ChooseBoosterError error)
