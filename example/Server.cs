@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Sfs2X;
 using Sfs2X.Entities.Data;
 
@@ -52,6 +53,15 @@ public static class Server
 	public static void MovePawn(SFSObject[] pawns, params SFSObject[] players)
 	{
 		GameServer.Respond("movePawn", Message.Object("updatePawns", Message.Array(pawns), "updatePlayers", Message.Array(players)));
+	}
+
+	/// <summary>
+	/// A booster used by the player at the owner's position, with the param that names its target, if any.
+	/// </summary>
+	public static void UseBooster(BoosterType type, int ownerPosition, params object[] target)
+	{
+		object[] usedBooster = new object[] { "boosterType", (int)type, "ownerPosition", ownerPosition };
+		GameServer.Respond("useBooster", Message.Object("usedBooster", Message.Object(usedBooster.Concat(target).ToArray())));
 	}
 
 	public static SFSObject Points(int position, int points)

@@ -19,4 +19,13 @@ public abstract class BoosterBase
 	public abstract void Cancel();
 
 	public abstract GameObject GetTargetForServerResponse(SFSObject paramObj);
+
+	/// <summary>
+	/// Sends the booster's use to the server with the extra param that names its target.
+	/// </summary>
+	protected static void SendBoosterRequest(BoosterType type, SFSObject paramObj)
+	{
+		paramObj.PutInt("boosterType", (int)type);
+		MainServerConnection.instance.SendBoosterRequest("useBooster", paramObj);
+	}
 }

@@ -1,31 +1,9 @@
-using UnityEngine;
-using System.Collections.Generic;
-using Sfs2X.Entities.Data;
-
-public class BoosterSticky : BoosterBase
+/// <summary>
+/// Places a sticky pawn, which holds the pawn that lands on it, on a free cell that can hold one.
+/// </summary>
+public class BoosterSticky : BoosterBomb
 {
-	public override void Activate(PawnColor myColor,
-								  List<PawnScript> myBoardPawns,
-								  List<PawnScript> otherPlayersBoardPawns,
-								  List<PositionScript> bombPositions)
+	public BoosterSticky() : base(BoosterType.Sticky, PawnAttribute.Sticky)
 	{
-	}
-
-	public override void Target(GameObject target, bool isPlayer)
-	{
-	}
-
-	public override bool IsValidTarget(GameObject target)
-	{
-		return false;
-	}
-
-	public override void Cancel()
-	{
-	}
-
-	public override GameObject GetTargetForServerResponse(SFSObject paramObj)
-	{
-		return null;
 	}
 }

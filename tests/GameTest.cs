@@ -8,8 +8,8 @@ using UnityEngine;
 /// </summary>
 public abstract class GameTest : EngineTest
 {
-	protected static readonly SFSObject Ann = Server.Player(5, "Ann", 0, 1, 2, 4, 6);
 	protected static readonly SFSObject Bea = Server.Player(6, "Bea", 1, 3, 5);
+	protected SFSObject Ann = Server.Player(5, "Ann", 0, 1, 2, 4, 6);
 
 	protected GameTest()
 	{
@@ -25,16 +25,25 @@ public abstract class GameTest : EngineTest
 	/// <summary>
 	/// The start of a game between Ann, at server position 0 (Red), and Bea, at 1 (Yellow).
 	/// </summary>
-	protected static void StartGame()
+	protected void StartGame()
 	{
 		Server.StartGame(0, 300, Server.Teleports(true, true, false), Ann, Bea);
 		Engine.Frame(3);
 	}
 
 	/// <summary>
+	/// The start of a game in which Ann has the given boosters (by their ids 1 to 6).
+	/// </summary>
+	protected void StartGame(params int[] annBoosters)
+	{
+		Ann = Server.Player(5, "Ann", 0, annBoosters);
+		StartGame();
+	}
+
+	/// <summary>
 	/// Puts pawns where a board update says, on Ann's turn.
 	/// </summary>
-	protected static void Place(params SFSObject[] pawns)
+	protected void Place(params SFSObject[] pawns)
 	{
 		Server.BoardUpdate(0, 300, new[] { Ann, Bea }, pawns);
 		Engine.Frame(3);
