@@ -28,13 +28,15 @@ public static partial class Scenes
 		}
 		if (PlayerProfileScript.instance == null)
 		{
-			Add<PlayerProfileScript>("Player Profile");
+			PlayerProfileScript profile = Add<PlayerProfileScript>("Player Profile");
+			profile.Money = 6000;
+			profile.Boosters[BoosterType.Bomb] = 2;
+			profile.Boosters[BoosterType.Shield] = 1;
+			profile.Boosters[BoosterType.LongShot] = 3;
+			profile.Boosters[BoosterType.LuckyShot] = 1;
+			profile.Boosters[BoosterType.Ghost] = 2;
+			profile.Boosters[BoosterType.ExtraMinute] = 0;
 		}
-	}
-
-	private static void BuildChooseBoostersScene()
-	{
-		AddPersistentObjects();
 	}
 
 	private static GameObject Add(string name, GameObject parent = null)

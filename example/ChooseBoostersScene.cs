@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The Choose Boosters scene: a node per booster with its count, 3 slots and the extra slot, and the popup.
+/// </summary>
+public static partial class Scenes
+{
+	private static readonly BoosterType[] BoosterNodes = { BoosterType.Bomb, BoosterType.Shield, BoosterType.LongShot, BoosterType.LuckyShot, BoosterType.Ghost, BoosterType.ExtraMinute };
+
+	private static void BuildChooseBoostersScene()
+	{
+		AddPersistentObjects();
+
+		GameObject canvas = Add<Canvas>("Canvas").gameObject;
+		GameObject manager = Add("Choose Boosters Scene Manager", canvas);
+		BoosterSlotManagerScript slotManager = manager.AddComponent<BoosterSlotManagerScript>();
+		ChooseBoostersSceneScript scene = manager.AddComponent<ChooseBoostersSceneScript>();
+		AddSounds(manager);
+
+		slotManager.BoosterSlots = new BoosterSlotScript[3];
+		for (int i = 0; i < 3; i++)
+		{
+			slotManager.BoosterSlots[i] = BuildBoosterSlot("Booster Slot " + (i + 1), canvas);
+		}
+		slotManager.ExtraBoosterSlot = BuildBoosterSlot("Extra Booster Slot", canvas);
+		slotManager.ExtraBoosterSlot.IsAdditionalSlot = true;
+		slotManager.ExtraBoosterSlot.ButtonAddAdditionalBoosterSlot = AddButton("Buy", slotManager.ExtraBoosterSlot.gameObject, slotManager.ExtraBoosterSlot.OnAddAdditionalBoosterSlotButtonClicked);
+
+		foreach (BoosterType type in BoosterNodes)
+		{
+			BoosterNodeScript node = Add<BoosterNodeScript>(type + " Node", canvas);
+			node.type = type;
+			node.gameObject.AddComponent<Image>().sprite = BoosterScript.GetSpriteForType(type);
+			node.gameObject.AddComponent<Button>().onClick.AddListener(node.OnBoosterButtonClicked);
+			node.NumberLabel = Add<Text>("Count", node.gameObject);
+		}
+
+		PopupScript popup = Add<PopupScript>("Popup", canvas);
+		AddSounds(popup.gameObject);
+		popup.MainMessage = Add<Text>("Main Message", popup.gameObject);
+		popup.AdditionalMessage = Add<Text>("Additional Message", popup.gameObject);
+		popup.YesButton = AddButton("Yes", popup.gameObject, popup.DidTapYesButton);
+		popup.NoButton = AddButton("No", popup.gameObject, popup.DidTapNoButton);
+		popup.CloseButton = AddButton("Close", popup.gameObject, popup.DidTapCloseButton);
+		popup.CloseButtonText = popup.CloseButton.GetComponentInChildren<Text>();
+		popup.gameObject.SetActive(false);
+		scene.Popup = popup;
+	}
+
+	private static BoosterSlotScript BuildBoosterSlot(string name, GameObject canvas)
+	{
+		BoosterSlotScript slot = Add<BoosterSlotScript>(name, canvas);
+		slot.gameObject.AddComponent<Image>().enabled = false;
+		slot.ButtonX = AddButton("X", slot.gameObject, slot.OnBoosterSlotXButtonPressed);
+		slot.ButtonX.gameObject.SetActive(false);
+		return slot;
+	}
+}
