@@ -47,6 +47,26 @@ public static partial class Scenes
 		popup.CloseButtonText = popup.CloseButton.GetComponentInChildren<Text>();
 		popup.gameObject.SetActive(false);
 		scene.Popup = popup;
+
+		GameObject languageBackground = Add<Image>("Language Popup", canvas).gameObject;
+		TranslationPopup languagePopup = Add<TranslationPopup>("Translation Popup", languageBackground);
+		languagePopup.ButtonEn = AddLanguageButton(languagePopup, "enUS");
+		languagePopup.ButtonFr = AddLanguageButton(languagePopup, "frFR");
+		languagePopup.ButtonDe = AddLanguageButton(languagePopup, "deDE");
+		languagePopup.ButtonIt = AddLanguageButton(languagePopup, "itIT");
+		languagePopup.ButtonEs = AddLanguageButton(languagePopup, "esES");
+		languagePopup.ButtonRu = AddLanguageButton(languagePopup, "ruRU");
+		AddButton("Close", languagePopup.gameObject, languagePopup.DidPressCloseButton);
+		languageBackground.SetActive(false);
+		AddButton("Language", canvas, () => languageBackground.SetActive(true));
+	}
+
+	private static Button AddLanguageButton(TranslationPopup popup, string languageCode)
+	{
+		Button button = Add<Button>(languageCode, popup.gameObject);
+		button.gameObject.AddComponent<Image>();
+		button.onClick.AddListener<string>(popup.DidPressLanguageButton, languageCode);
+		return button;
 	}
 
 	private static BoosterSlotScript BuildBoosterSlot(string name, GameObject canvas)

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 public class TranslationsManager : MonoBehaviour 
 {
-	private static string language;
+	private static string language = "enUS";
 	public static string CurrentLanguage
 	{
 		get
@@ -84,6 +84,7 @@ public class TranslationsManager : MonoBehaviour
 
 	public static string GetTranslationForCode(string code)
 	{
+		Initialize();
 		string result = string.Empty;
 		TranslatedStrings.TryGetValue(code, out result);
 		if (string.IsNullOrEmpty(result)) 

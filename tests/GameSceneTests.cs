@@ -12,7 +12,7 @@ public class GameSceneTests : GameTest
 	{
 		Text waiting = Find<Text>("Waiting For Players");
 		Assert.True(waiting.enabled);
-		Assert.StartsWith("[WAITING_FOR_PLAYERS]", waiting.text);
+		Assert.StartsWith("Waiting for players", waiting.text);
 
 		// This client is at server position 1, so Ann (position 0) plays the colour before Red: Green.
 		Server.StartGame(1, 300, Server.Teleports(false, true, true), Ann, Bea);
@@ -134,7 +134,7 @@ public class GameSceneTests : GameTest
 
 		Assert.False(Find<Button>("Red Dice Button").interactable);
 		Assert.False(Pawn("Red Green").GetComponent<CapsuleCollider>().enabled);
-		Assert.Equal("[GAME_OVER]", Find<TimerScript>("Timer").TimerText.text);
+		Assert.Equal("Game over", Find<TimerScript>("Timer").TimerText.text);
 		Assert.True(GameObject.Find("Popup Background").activeSelf);
 	}
 
