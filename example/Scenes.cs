@@ -15,6 +15,8 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene(ChooseBoosters, BuildChooseBoostersScene);
 		Engine.RegisterScene(Game, BuildGameScene);
+		Engine.RegisterScene(GameOver, BuildGameOverScene);
+		Engine.RegisterScene(WheelOfFortune, BuildWheelOfFortuneScene);
 	}
 
 	/// <summary>

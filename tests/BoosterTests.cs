@@ -72,7 +72,7 @@ public class BoosterTests : GameTest
 		Engine.Frame(2);
 		Assert.Empty(BoosterManagerScript.BoostersPerPlayer[PawnColor.Red]);
 
-		Engine.Press(Find<Button>("Red Dice Button"));
+		Press("Red Dice Button");
 		GameServer.Respond("rollDice", Message.Object("diceValue", 6, "boosterSix", true));
 		Engine.Frame(2);
 		Assert.True(TurnsScript.instance.ShouldWaitForPawnSelection);

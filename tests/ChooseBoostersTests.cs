@@ -4,16 +4,8 @@ using Xunit;
 
 public class ChooseBoostersTests : EngineTest
 {
-	public ChooseBoostersTests()
+	public ChooseBoostersTests() : base(Scenes.ChooseBoosters)
 	{
-		Engine.LoadScene(Scenes.ChooseBoosters);
-		Engine.Frame();
-	}
-
-	private static void Press(string name)
-	{
-		Engine.Press(GameObject.Find(name).GetComponent<Button>());
-		Engine.Frame();
 	}
 
 	private static string Count(string node)

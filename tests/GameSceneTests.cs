@@ -40,7 +40,7 @@ public class GameSceneTests : GameTest
 		Assert.True(Find<TurnIndicatorScript>("Red Turn Indicator").gameObject.activeSelf);
 		Assert.Null(GameObject.Find("Yellow Turn Indicator"));
 
-		Engine.Press(Find<Button>("Red Dice Button"));
+		Press("Red Dice Button");
 		Assert.Equal("rollDice", LastRequest.Command);
 		Assert.Equal(0, LastRequest.Parameters.GetInt("value"));
 		Server.RollDice(6);

@@ -1,6 +1,5 @@
 using Sfs2X;
 using Sfs2X.Entities.Data;
-using Sfs2X.Requests;
 using UnityEngine;
 
 /// <summary>
@@ -11,15 +10,8 @@ public abstract class GameTest : EngineTest
 	protected static readonly SFSObject Bea = Server.Player(6, "Bea", 1, 3, 5);
 	protected SFSObject Ann = Server.Player(5, "Ann", 0, 1, 2, 4, 6);
 
-	protected GameTest()
+	protected GameTest() : base(Scenes.Game)
 	{
-		Engine.LoadScene(Scenes.Game);
-		Engine.Frame();
-	}
-
-	protected static ExtensionRequest LastRequest
-	{
-		get { return GameServer.Inbox[GameServer.Inbox.Count - 1]; }
 	}
 
 	/// <summary>

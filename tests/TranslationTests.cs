@@ -4,23 +4,19 @@ using Xunit;
 
 public class TranslationTests : EngineTest
 {
-	public TranslationTests()
+	public TranslationTests() : base(Scenes.ChooseBoosters)
 	{
-		Engine.LoadScene(Scenes.ChooseBoosters);
-		Engine.Frame();
 	}
 
 	private static PopupScript ShowNotEnoughBoostersPopup()
 	{
-		Engine.Press(GameObject.Find("ExtraMinute Node").GetComponent<Button>());
-		Engine.Frame();
+		Press("ExtraMinute Node");
 		return Object.FindObjectOfType<PopupScript>();
 	}
 
 	private static TranslationPopup OpenLanguagePopup()
 	{
-		Engine.Press(GameObject.Find("Language").GetComponent<Button>());
-		Engine.Frame();
+		Press("Language");
 		return Object.FindObjectOfType<TranslationPopup>();
 	}
 

@@ -14,11 +14,6 @@ namespace Sfs2X.Entities.Data
 			return this.data.ContainsKey(key);
 		}
 
-		public int Size()
-		{
-			return this.data.Count;
-		}
-
 		public void PutInt(string key, int value)
 		{
 			this.data[key] = value;

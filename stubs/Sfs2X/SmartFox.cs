@@ -18,11 +18,6 @@ namespace Sfs2X
 		public string CurrentIp { get; private set; }
 		public int CurrentPort { get; private set; }
 
-		public bool IsConnected
-		{
-			get { return this.CurrentIp != null; }
-		}
-
 		public void AddEventListener(string eventType, EventListenerDelegate listener)
 		{
 			EventListenerDelegate existing;

@@ -94,11 +94,6 @@ namespace UnityEngine
 			get { return ReferenceEquals(this.parentTransform, null) ? this : this.parentTransform.root; }
 		}
 
-		public int childCount
-		{
-			get { return this.children.Count; }
-		}
-
 		public Vector3 position
 		{
 			get { return ReferenceEquals(this.parentTransform, null) ? this.localPosition : this.parentTransform.position + this.localPosition; }
@@ -141,11 +136,6 @@ namespace UnityEngine
 				this.position = worldPosition;
 			}
 			Engine.Refresh(this.gameObject);
-		}
-
-		public Transform GetChild(int index)
-		{
-			return this.children[index];
 		}
 
 		public Transform FindChild(string childName)

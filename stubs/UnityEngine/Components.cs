@@ -91,12 +91,6 @@ namespace UnityEngine
 		{
 			this.parameters[name] = value;
 		}
-
-		public bool GetBool(string name)
-		{
-			object value;
-			return this.parameters.TryGetValue(name, out value) && (bool)value;
-		}
 	}
 
 	public sealed class AudioClip : Object

@@ -59,11 +59,6 @@ namespace UnityEngine
 			t = Math.Clamp(t, 0f, 1f);
 			return a + (b - a) * t;
 		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:0.0}, {1:0.0}, {2:0.0})", this.x, this.y, this.z);
-		}
 	}
 
 	public struct Quaternion
