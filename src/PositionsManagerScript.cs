@@ -12,7 +12,7 @@ public class PositionsManagerScript : MonoBehaviour
 	public static PositionsManagerScript instance;
 
 	public const int CommonPathLength = 28;
-	public const int StartCellSpacing = 7;
+	private const int StartCellSpacing = 7;
 
 	[Tooltip("Parent of the 28 cells of the common ring, in order from Red's start cell.")]
 	public GameObject CommonPath;

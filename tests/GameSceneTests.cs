@@ -139,6 +139,18 @@ public class GameSceneTests : GameTest
 	}
 
 	[Fact]
+	public void TheTimerCountsTheTimeSpentInTheBackground()
+	{
+		StartGame();
+		TimerScript timer = Find<TimerScript>("Timer");
+		float before = timer.RemainingTime;
+
+		Engine.Pause(30.0f);
+
+		Assert.InRange(before - timer.RemainingTime, 29.9f, 30.1f);
+	}
+
+	[Fact]
 	public void EscapeOpensTheQuitPopupWhoseQuitButtonQuits()
 	{
 		Engine.PressKey(KeyCode.Escape);

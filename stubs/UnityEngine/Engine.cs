@@ -1,7 +1,8 @@
 // Stand-in for the Unity player itself, and the host's side of it (this class is not Unity API): it keeps the
-// one scene tree, sends the scripts their messages (Awake, OnEnable, Start, FixedUpdate, Update, OnMouseDown)
-// as Unity does, runs coroutines, clones and destroys objects, and builds the scenes that the host registers.
-// The host runs frames, taps objects, presses buttons and keys, and resets the world between tests.
+// one scene tree, sends the scripts their messages (Awake, OnEnable, Start, FixedUpdate, Update, OnMouseDown
+// and OnApplicationPause) as Unity does, runs coroutines, clones and destroys objects, and builds the scenes that
+// the host registers. The host runs frames, taps objects, presses buttons and keys, sends the application to the
+// background, and resets the world between tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,11 +14,11 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float FrameTime = 1.0f / 30.0f;
+		private const float FrameTime = 1.0f / 30.0f;
 
 		private static readonly List<GameObject> roots = new List<GameObject>();
 		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		private static readonly List<Object> destroyQueue = new List<Object>();
+		private static readonly List<GameObject> destroyQueue = new List<GameObject>();
 		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		private static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
 		private static bool building;
@@ -92,11 +93,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Keeps a built object out of the scene, as a prefab that Instantiate copies.</summary>
-		public static GameObject Prefab(GameObject gameObj)
+		public static void Prefab(GameObject gameObj)
 		{
 			gameObj.isPrefab = true;
 			RemoveRoot(gameObj);
-			return gameObj;
 		}
 
 		public static void Frame(int count = 1)
@@ -133,6 +133,27 @@ namespace UnityEngine
 			if (button.isActiveAndEnabled && button.interactable)
 			{
 				button.onClick.Invoke();
+			}
+		}
+
+		/// <summary>
+		/// The application spends the given seconds in the background: OnApplicationPause(true), then (false).
+		/// </summary>
+		public static void Pause(float seconds)
+		{
+			SendPause(true);
+			Time.time += seconds;
+			SendPause(false);
+		}
+
+		private static void SendPause(bool paused)
+		{
+			foreach (GameObject gameObj in ActiveObjects())
+			{
+				foreach (Component component in gameObj.components.ToArray())
+				{
+					SendMessage(component as MonoBehaviour, "OnApplicationPause", paused);
+				}
 			}
 		}
 
@@ -201,9 +222,9 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 
 			pressedKey = KeyCode.None;
-			foreach (Object obj in destroyQueue.ToArray())
+			foreach (GameObject gameObj in destroyQueue.ToArray())
 			{
-				DestroyNow(obj);
+				DestroyNow(gameObj);
 			}
 			destroyQueue.Clear();
 		}
@@ -284,7 +305,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static void SendMessage(MonoBehaviour behaviour, string message)
+		private static void SendMessage(MonoBehaviour behaviour, string message, params object[] arguments)
 		{
 			if (behaviour == null)
 			{
@@ -294,9 +315,10 @@ namespace UnityEngine
 			MethodInfo method;
 			if (!messages.TryGetValue(key, out method))
 			{
+				Type[] parameterTypes = Array.ConvertAll(arguments, argument => argument.GetType());
 				for (Type type = behaviour.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
 				{
-					method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+					method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameterTypes, null);
 				}
 				messages[key] = method;
 			}
@@ -307,7 +329,7 @@ namespace UnityEngine
 			object result;
 			try
 			{
-				result = method.Invoke(behaviour, null);
+				result = method.Invoke(behaviour, arguments);
 			}
 			catch (TargetInvocationException exception)
 			{
@@ -346,10 +368,6 @@ namespace UnityEngine
 			{
 				return ((AsyncOperation)waitingFor).isDone;
 			}
-			if (waitingFor is Coroutine)
-			{
-				return ((Coroutine)waitingFor).done;
-			}
 			return true;
 		}
 
@@ -387,24 +405,16 @@ namespace UnityEngine
 			coroutine.done = true;
 		}
 
-		internal static void Destroy(Object obj)
+		internal static void Destroy(GameObject gameObj)
 		{
-			if (!ReferenceEquals(obj, null) && !destroyQueue.Contains(obj))
+			if (!destroyQueue.Contains(gameObj))
 			{
-				destroyQueue.Add(obj);
+				destroyQueue.Add(gameObj);
 			}
 		}
 
-		private static void DestroyNow(Object obj)
+		private static void DestroyNow(GameObject gameObj)
 		{
-			Component component = obj as Component;
-			if (component != null)
-			{
-				component.destroyed = true;
-				component.gameObject.components.Remove(component);
-				return;
-			}
-			GameObject gameObj = (GameObject)obj;
 			if (gameObj.destroyed)
 			{
 				return;

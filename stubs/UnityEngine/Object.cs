@@ -26,9 +26,12 @@ namespace UnityEngine
 			return Engine.Clone(original, position, rotation);
 		}
 
+		/// <summary>
+		/// Destroys a GameObject (the only kind the scripts destroy) at the end of the frame.
+		/// </summary>
 		public static void Destroy(Object obj)
 		{
-			Engine.Destroy(obj);
+			Engine.Destroy((GameObject)obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
