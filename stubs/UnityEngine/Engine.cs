@@ -509,7 +509,7 @@ namespace UnityEngine
 				bool engineType = type.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (field.IsNotSerialized || field.IsInitOnly || (!engineType && !field.IsPublic))
+					if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly || (!engineType && !field.IsPublic))
 					{
 						continue;
 					}
