@@ -80,4 +80,21 @@ public static partial class Scenes
 		}
 		return sounds;
 	}
+
+	/// <summary>
+	/// The screen cover that the scene scripts find by its "Loading" tag.
+	/// </summary>
+	private static void AddLoadingCover()
+	{
+		ScreenFadeInOut cover = Add<ScreenFadeInOut>("Loading");
+		cover.gameObject.tag = "Loading";
+		cover.gameObject.AddComponent<Image>().enabled = false;
+		cover.LoadingText = Add<Text>("Loading Text", cover.gameObject).gameObject;
+		cover.LoadingText.SetActive(false);
+	}
+
+	private static void SetField(object target, string name, object value)
+	{
+		target.GetType().GetField(name).SetValue(target, value);
+	}
 }
