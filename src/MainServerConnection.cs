@@ -152,21 +152,25 @@ public class MainServerConnection : MonoBehaviour
 				break;
 			case "shieldStart":
 				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.ShieldStart);
-				break;
+				goto default;
 			case "shieldEnd":
 				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.ShieldEnd);
-				break;
+				goto default;
 			case "stickyStart":
 				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.StikyStart);
-				break;
+				goto default;
 			case "stickyEnd":
 				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.StikyEnd);
-				break;
+				goto default;
 			case "invisibleStart":
 				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.InvisibleStart);
 				break;
 			case "gameOver":
 				this.StartCoroutine(this.ShowGameOver(paramObj));
+				break;
+			default:
+				// Nothing handles this response: go on with the next one.
+				this.ExtensionEventFinished(0.0f);
 				break;
 		}
 	}

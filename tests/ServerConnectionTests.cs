@@ -44,4 +44,15 @@ public class ServerConnectionTests : GameTest
 		Engine.Run(0.5f);
 		Assert.Equal(PawnColor.Yellow, TurnsScript.instance.CurrentTurnColor);
 	}
+
+	[Fact]
+	public void AResponseThatNothingHandlesLetsTheNextOneThrough()
+	{
+		Server.StartGame(0, 300, Server.Teleports(true, true, false), Ann, Bea);
+		GameServer.Respond("shieldEnd", Message.Object("position", 1));
+		GameServer.Respond("unknownCommand", Message.Object());
+		Server.NextPlayer(1);
+		Engine.Run(1f);
+		Assert.Equal(PawnColor.Yellow, TurnsScript.instance.CurrentTurnColor);
+	}
 }
