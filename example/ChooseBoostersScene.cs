@@ -49,7 +49,7 @@ public static partial class Scenes
 		scene.Popup = popup;
 
 		GameObject languageBackground = Add<Image>("Language Popup", canvas).gameObject;
-		TranslationPopup languagePopup = Add<TranslationPopup>("Translation Popup", languageBackground);
+		TranslationPopup languagePopup = Add<TranslationPopup>("Translation Popup");
 		languagePopup.ButtonEn = AddLanguageButton(languagePopup, "enUS");
 		languagePopup.ButtonFr = AddLanguageButton(languagePopup, "frFR");
 		languagePopup.ButtonDe = AddLanguageButton(languagePopup, "deDE");
@@ -57,8 +57,20 @@ public static partial class Scenes
 		languagePopup.ButtonEs = AddLanguageButton(languagePopup, "esES");
 		languagePopup.ButtonRu = AddLanguageButton(languagePopup, "ruRU");
 		AddButton("Close", languagePopup.gameObject, languagePopup.DidPressCloseButton);
+		Engine.Prefab(languagePopup.gameObject);
 		languageBackground.SetActive(false);
-		AddButton("Language", canvas, () => languageBackground.SetActive(true));
+		AddButton("Language", canvas, () =>
+		{
+			// The popup destroys itself when it closes: each opening shows a fresh one.
+			languageBackground.SetActive(true);
+			GameObject.Instantiate(languagePopup.gameObject).transform.SetParent(languageBackground.transform, false);
+		});
+
+		SoundButtonScript soundButton = Add<SoundButtonScript>("Sound", canvas);
+		soundButton.gameObject.AddComponent<Image>();
+		soundButton.gameObject.AddComponent<Button>().onClick.AddListener(soundButton.DidToggleButton);
+		soundButton.SoundOnSprite = BlankSprite("sound_on");
+		soundButton.SoundOffSprite = BlankSprite("sound_off");
 	}
 
 	private static Button AddLanguageButton(TranslationPopup popup, string languageCode)

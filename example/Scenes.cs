@@ -93,6 +93,16 @@ public static partial class Scenes
 		cover.LoadingText.SetActive(false);
 	}
 
+	/// <summary>
+	/// A blank placeholder sprite named after its art.
+	/// </summary>
+	private static Sprite BlankSprite(string name)
+	{
+		Sprite sprite = new Sprite();
+		sprite.name = name;
+		return sprite;
+	}
+
 	private static void SetField(object target, string name, object value)
 	{
 		target.GetType().GetField(name).SetValue(target, value);

@@ -44,16 +44,14 @@ public static partial class Scenes
 		promo.AcceptedPanel.SetActive(false);
 		AddButton("Close", promo.gameObject, promo.DidPressCloseButton);
 		promoBackground.SetActive(false);
-		AddButton("Promo Code", canvas, () => promoBackground.SetActive(true));
+		AddButton("Promo Code", canvas, () => ShowPopup(promoBackground, promo.gameObject));
 
 		GameObject ratingBackground = Add<Image>("Rating Background", canvas).gameObject;
 		RatingPopupScript rating = Add<RatingPopupScript>("Rating Popup", ratingBackground);
 		rating.Title = Add<Text>("Title", rating.gameObject);
 		rating.Subtitle = Add<Text>("Subtitle", rating.gameObject);
-		rating.StarOn = new Sprite();
-		rating.StarOn.name = "star_on";
-		rating.StarOff = new Sprite();
-		rating.StarOff.name = "star_off";
+		rating.StarOn = BlankSprite("star_on");
+		rating.StarOff = BlankSprite("star_off");
 		rating.StarButtons = new Button[5];
 		for (int i = 0; i < rating.StarButtons.Length; i++)
 		{
@@ -64,6 +62,15 @@ public static partial class Scenes
 		rating.Rate = AddButton("Rate", rating.gameObject, rating.DidPressVoteButton).GetComponentInChildren<Text>();
 		rating.No = AddButton("No", rating.gameObject, rating.DidPressCloseButton).GetComponentInChildren<Text>();
 		ratingBackground.SetActive(false);
-		AddButton("Rate Us", canvas, () => ratingBackground.SetActive(true));
+		AddButton("Rate Us", canvas, () => ShowPopup(ratingBackground, rating.gameObject));
+	}
+
+	/// <summary>
+	/// Shows a popup and its background, which the popup's Close hides both.
+	/// </summary>
+	private static void ShowPopup(GameObject background, GameObject popup)
+	{
+		background.SetActive(true);
+		popup.SetActive(true);
 	}
 }

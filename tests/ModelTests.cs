@@ -54,20 +54,17 @@ public class ModelTests : EngineTest
 	[Fact]
 	public void SoundButtonTogglesTheSavedSoundStatusAndItsSprite()
 	{
-		GameObject buttonObject = new GameObject("Sound Button");
-		Image image = buttonObject.AddComponent<Image>();
-		SoundButtonScript button = buttonObject.AddComponent<SoundButtonScript>();
-		button.SoundOnSprite = new Sprite();
-		button.SoundOffSprite = new Sprite();
+		Engine.LoadScene(Scenes.ChooseBoosters);
 		Engine.Frame();
-		Assert.Same(button.SoundOnSprite, image.sprite);
+		Image image = GameObject.Find("Sound").GetComponent<Image>();
+		Assert.Equal("sound_on", image.sprite.name);
 
-		button.DidToggleButton();
+		Press("Sound");
 
 		Assert.False(SoundScript.GetSoundStatus());
-		Assert.Same(button.SoundOffSprite, image.sprite);
-		button.DidToggleButton();
+		Assert.Equal("sound_off", image.sprite.name);
+		Press("Sound");
 		Assert.True(SoundScript.GetSoundStatus());
-		Assert.Same(button.SoundOnSprite, image.sprite);
+		Assert.Equal("sound_on", image.sprite.name);
 	}
 }

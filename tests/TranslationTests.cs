@@ -38,6 +38,8 @@ public class TranslationTests : EngineTest
 		RatingPopupScript rating = ratingObject.AddComponent<RatingPopupScript>();
 		rating.StarButtons = new Button[0];
 		rating.Title = rating.Subtitle = rating.Rate = rating.No = ratingObject.AddComponent<Text>();
+		OpenLanguagePopup();
+		Press("Close");
 		TranslationPopup languagePopup = OpenLanguagePopup();
 		Assert.Equal(new[] { "en_languageBtn_on", "fr_languageBtn_off" }, new[] { languagePopup.ButtonEn.image.sprite.name, languagePopup.ButtonFr.image.sprite.name });
 

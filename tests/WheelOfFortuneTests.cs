@@ -29,7 +29,7 @@ public class WheelOfFortuneTests : EngineTest
 	}
 
 	[Fact]
-	public void APromoCodeIsRefusedThenAccepted()
+	public void APromoCodeIsRefusedThenAnotherIsAcceptedAfterReopening()
 	{
 		Press("Promo Code");
 		GameObject.Find("Input").GetComponent<InputField>().text = "BLITZ-42";
@@ -42,7 +42,11 @@ public class WheelOfFortuneTests : EngineTest
 		Assert.Equal("Invalid code, please enter it again", GameObject.Find("Main Text").GetComponent<Text>().text);
 		Assert.True(GameObject.Find("Send").GetComponent<Button>().enabled);
 
+		Press("Close");
+		Press("Promo Code");
+		GameObject.Find("Input").GetComponent<InputField>().text = "BLITZ-43";
 		Press("Send");
+		Assert.Equal("blitz-43", LastRequest.Parameters.GetUtfString("code"));
 		GameServer.Respond("promoCode", Message.Object("success", true));
 		Engine.Frame();
 		Assert.NotNull(GameObject.Find("Accepted Panel"));
@@ -50,7 +54,7 @@ public class WheelOfFortuneTests : EngineTest
 	}
 
 	[Fact]
-	public void AVoteOfFourStarsIsSent()
+	public void AVoteIsSentEachTimeTheRatingPopupOpens()
 	{
 		Press("Rate Us");
 		Assert.Equal("Enjoying Ludo Blitz?", GameObject.Find("Title").GetComponent<Text>().text);
@@ -63,5 +67,10 @@ public class WheelOfFortuneTests : EngineTest
 		Assert.Equal("rating", LastRequest.Command);
 		Assert.Equal(4, LastRequest.Parameters.GetInt("rating"));
 		Assert.Null(GameObject.Find("Rating Background"));
+
+		Press("Rate Us");
+		Press("Star 2");
+		Press("Rate");
+		Assert.Equal(2, LastRequest.Parameters.GetInt("rating"));
 	}
 }
