@@ -195,7 +195,7 @@ public static partial class Scenes
 		pawn.movementColor = movementColor;
 		pawn.pointsIndicatorPrefab = pointsIndicatorPrefab;
 		pawn.StaticPawnRenderer = model.AddComponent<MeshRenderer>();
-		pawn.AnimatedPawnRenderer = model.AddComponent<SkinnedMeshRenderer>();
+		pawn.AnimatedPawnRenderer = Add<SkinnedMeshRenderer>("Animated Model", model);
 		pawn.BombRender = Add<MeshRenderer>("Bomb", pawnObject);
 		pawn.StickyRenderer = Add<MeshRenderer>("Sticky", pawnObject);
 		pawn.objectImage = Add<SpriteRenderer>("Image", pawnObject);

@@ -265,7 +265,7 @@ public class BoosterManagerScript : MonoBehaviour
 				TimeManager.AddTime(60);
 			}
 
-			BoosterUsed(booster, (TurnsScript.instance.CurrentPlayerColor == TurnsScript.instance.CurrentTurnColor), fromServer);
+			BoosterUsed(booster, (TurnsScript.instance.CurrentPlayerColor == TurnsScript.instance.CurrentTurnColor) && !fromServer, fromServer);
 		}
 	}
 
@@ -327,7 +327,7 @@ public class BoosterManagerScript : MonoBehaviour
 					isPlayer = false;
 				}
 
-				if(isPlayer)
+				if(isPlayer && !fromServer)
 				{
 					PlayerObject player = PlayerObject.Players[TurnsScript.instance.CurrentTurnColor];
 

@@ -530,7 +530,7 @@ public class GameOverSceneScript : MonoBehaviour
 			}
 			
 			// Display most pawns hit.
-			if(player.PawnsHit > int.Parse(TopEnemyPawnsHitPlayerValue.text))
+			if(playerModel.PawnsKilled > int.Parse(TopEnemyPawnsHitPlayerValue.text))
 			{
 				TopEnemyPawnsHitPlayerValue.text = playerModel.PawnsKilled.ToString();
 				TopEnemyPawnsHitPlayerName.text = playerModel.Name;

@@ -534,7 +534,7 @@ public class PawnScript : MonoBehaviour
 		{
 			activeBoosters.Remove(booster);
 		}
-		TurnUpdateBoosterDuration();
+		TurnUpdateBoosterDuration(booster);
 		UpdateBoosterIcons();
 	}
 	
@@ -572,13 +572,19 @@ public class PawnScript : MonoBehaviour
 		UpdateBoosterIcons();
 	}
 	
-	public void TurnUpdateBoosterDuration()
+	public void TurnUpdateBoosterDuration(BoosterType stoppedBooster = BoosterType.None)
 	{
 		Dictionary<BoosterType, int> newActiveBoosters = new Dictionary<BoosterType, int>();
 		
 		foreach(BoosterType key in activeBoosters.Keys)
 		{
 			int time = activeBoosters[key];
+			if(stoppedBooster != BoosterType.None && key != stoppedBooster)
+			{
+				// Stopping one booster leaves the others as they are.
+				newActiveBoosters[key] = time;
+				continue;
+			}
 			newActiveBoosters[key] = time-1;
 			
 			if(key == BoosterType.Sticky)
@@ -619,7 +625,7 @@ public class PawnScript : MonoBehaviour
 			activeBoosters[booster]=0;
 		}
 		
-		TurnUpdateBoosterDuration();
+		TurnUpdateBoosterDuration(booster);
 		
 		UpdateBoosterIcons();
 		
@@ -1176,9 +1182,9 @@ public class PawnScript : MonoBehaviour
 			pointsChangeDelegate(positionPoints);
 			StartCoroutine(ShowPointsDelayed(0.5f, positionPoints));
 			
-			//Setting points to zero.
-			Points = 0;
-			PointsLabel.UpdateScoreLabel(Points);
+			//Setting points to zero once the points shown are taken off.
+			Points = -positionPoints;
+			PointsLabel.UpdateScoreLabel(0);
 			
 			//resets the position so that this pawn is set under no positions and not counted towards the board counting.
 			if(PreviousPosition != null )

@@ -280,7 +280,7 @@ public class PositionScript : MonoBehaviour {
             }
         }
         else if (attribute == PawnAttribute.Sticky) {
-            kickedPawnsCount = ClearPawnsWithDifferentColor(pawn.Color);
+            kickedPawnsCount = ClearPawnsWithDifferentColor(pawn.Color, delay);
             Pawns.Add(pawn);
             if(kickedPawnsCount == 0) {
                 pawn.AddBoosterModifier(BoosterType.Sticky, 4);

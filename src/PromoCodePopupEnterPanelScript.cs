@@ -31,6 +31,6 @@ public class PromoCodePopupEnterPanelScript : MonoBehaviour
         SendButton.enabled = false;
 
         // send promo code
-        MainServerConnection.instance.SendPromoCode(Input.text.ToLower());
+        MainServerConnection.instance.SendPromoCode(Input.text.ToLowerInvariant());
     }
 }

@@ -4,7 +4,7 @@ public enum AnimationCode
 	Standing = 1,
 	Walking = 2,
 
-	TeleportStart = 1,
+	TeleportStart = 3,
 	TeleportLand = 4,
 
 	Clapping = 5,

@@ -55,6 +55,7 @@ public class BoosterTests : GameTest
 
 		Assert.True(yellow.IsHome());
 		Assert.Equal(PawnColor.Red, BoosterManagerScript.LongShotShooterPawn.Color);
+		Assert.Equal(1, PlayerObject.Players[PawnColor.Red].PawnsHit);
 		Assert.Empty(BoosterManagerScript.BoostersPerPlayer[PawnColor.Red]);
 	}
 
@@ -158,6 +159,7 @@ public class BoosterTests : GameTest
 		Engine.Frame(2);
 
 		Assert.InRange(timer.RemainingTime - before, 59.5f, 60.0f);
+		Assert.Equal(new[] { BoosterType.ExtraMinute }, PlayerObject.Players[PawnColor.Red].BoostersUsed);
 	}
 
 	[Fact]

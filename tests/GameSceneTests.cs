@@ -116,6 +116,7 @@ public class GameSceneTests : GameTest
 		Place(Server.Pawn(1, 1, 3, 0));
 		PawnScript yellow = Pawn("Yellow Green");
 		yellow.AddBoosterModifier(BoosterType.Ghost, 3);
+		yellow.AddBoosterModifier(BoosterType.Shield);
 		Assert.False(yellow.StaticPawnRenderer.enabled);
 
 		GameServer.Respond("nextPlayer", Message.Object("currentPosition", 1, "expiredPawnBoosters", Message.Array(Message.Object("pawnId", "11", "boosterType", 5))));
@@ -123,6 +124,7 @@ public class GameSceneTests : GameTest
 
 		Assert.False(yellow.IsInvisible);
 		Assert.True(yellow.StaticPawnRenderer.enabled);
+		Assert.Equal(1, yellow.BoosterRemaining(BoosterType.Shield));
 	}
 
 	[Fact]
