@@ -53,7 +53,7 @@ public class BoosterGhost : BoosterBase
 
 		PawnScript targetPawn = target.GetComponent<PawnScript>();
 
-		if(targetPawn.PositionIndex != -1)
+		if(targetPawn.PositionIndex != PawnScript.HomePositionIndex)
 		{
 			targetPawn = targetPawn.PreviousPosition.GetPawnAtPositionForBooster(BoosterType.Ghost);
 

@@ -25,7 +25,7 @@ public class BoosterLongShot : BoosterBase
 			
 		targetedPawn = targetedPawn.PreviousPosition.GetPawnAtPositionForBooster(BoosterType.LongShot);
 			
-		if(targetedPawn != null && targetedPawn.PositionIndex < 28)
+		if(targetedPawn != null && targetedPawn.PositionIndex < PositionsManagerScript.CommonPathLength)
 		{
 			if(isPlayer)
 			{
@@ -54,11 +54,11 @@ public class BoosterLongShot : BoosterBase
 		
 		PawnScript targetPawn = target.GetComponent<PawnScript>();
 		
-		if(targetPawn.PositionIndex != -1)
+		if(targetPawn.PositionIndex != PawnScript.HomePositionIndex)
 		{
 			targetPawn = targetPawn.PreviousPosition.GetPawnAtPositionForBooster(BoosterType.LongShot);
 			
-			if(targetPawn != null && targetPawn.PositionIndex < 28)
+			if(targetPawn != null && targetPawn.PositionIndex < PositionsManagerScript.CommonPathLength)
 			{
 				isValid = enemyPawns.Contains(targetPawn);
 

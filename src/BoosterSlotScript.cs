@@ -34,7 +34,7 @@ public class BoosterSlotScript : MonoBehaviour {
         ChooseBoostersSceneScript scene = GameObject.Find("Choose Boosters Scene Manager").GetComponent<ChooseBoostersSceneScript>();
         if (scene)
         {
-            if (this.PlayerProfile.Money >= 5000)
+            if (this.PlayerProfile.Money >= ChooseBoostersSceneScript.ExtraBoosterSlotPrice)
             {
                 scene.ShowPopupWithType(PopupType.BuyAdditionalSlot, null, 0f);
             }

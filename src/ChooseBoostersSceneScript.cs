@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 public class ChooseBoostersSceneScript : MonoBehaviour, IPopupCallbackDelegate
 {
-	private const int ExtraBoosterSlotPrice = 5000;
+	public const int ExtraBoosterSlotPrice = 5000;
 
 	public PopupScript Popup;
 

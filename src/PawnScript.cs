@@ -756,7 +756,7 @@ public class PawnScript : MonoBehaviour
 		} else if (indexFrom != HomePositionIndex && indexTo != HomePositionIndex)
 		{
 			pointsEarned = indexTo - indexFrom;
-			if(indexTo == 30)
+			if(indexTo == PositionScript.FinishPositionIndex)
 			{
 				pointsEarned += 20; //10+6+4
 			}
@@ -772,7 +772,7 @@ public class PawnScript : MonoBehaviour
 	
 	private void CheckFinish()
 	{
-		if(PositionIndex == 30)
+		if(PositionIndex == PositionScript.FinishPositionIndex)
 		{	
 			Debug.Log(this + " has reached the finish");
 			ShowIndicatorForMultiplePawns (1);

@@ -213,7 +213,7 @@ public class PlayerObject
 
         foreach (PawnScript pawn in this.pawns)
         {
-            if (pawn.PositionIndex != PawnScript.HomePositionIndex && pawn.PositionIndex != 30)
+            if (pawn.PositionIndex != PawnScript.HomePositionIndex && pawn.PositionIndex != PositionScript.FinishPositionIndex)
             {
                 if ((checkStuck == true && pawn.IsStuck == false) || checkStuck == false) 
                 {
