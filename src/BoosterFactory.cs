@@ -23,11 +23,7 @@ public class BoosterFactory
 			boosterHandler = new BoosterLongShot();
 		else if(type == BoosterType.ExtraMinute)
 		{
-			boosterHandler = new BoosterExtraMinute();
-
-			BoosterExtraMinute extraMinuteHandler = (BoosterExtraMinute)boosterHandler;
-
-			extraMinuteHandler.Timer = timer;
+			boosterHandler = new BoosterExtraMinute { Timer = timer };
 
 			shouldWaitForInput = false;
 		}

@@ -231,9 +231,7 @@ public class BoosterManagerScript : MonoBehaviour
 
 		if(!fromServer || (fromServer && booster.Type != BoosterType.LuckyShot))
 		{
-			bool isCurrentPlayer = false;
-			
-			List<PawnScript> myPawns = PlayerObject.GetPawnsOnBoard(TurnsScript.instance.CurrentTurnColor, isCurrentPlayer);
+			List<PawnScript> myPawns = PlayerObject.GetPawnsOnBoard(TurnsScript.instance.CurrentTurnColor, false);
 			
 			List<PawnScript> enemyPawns = new List<PawnScript>();
 			

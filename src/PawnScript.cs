@@ -303,7 +303,7 @@ public class PawnScript : MonoBehaviour
 		}
 		if(AnimatedPawnRenderer)
 		{
-			AnimatedPawnRenderer.enabled = true && !IsInvisible;
+			AnimatedPawnRenderer.enabled = !IsInvisible;
 		}
 		
 		if(BombEmitter)
@@ -321,7 +321,7 @@ public class PawnScript : MonoBehaviour
 	{
 		if(StaticPawnRenderer)
 		{
-			StaticPawnRenderer.enabled = true && !IsInvisible;
+			StaticPawnRenderer.enabled = !IsInvisible;
 		}
 		if(BombRender)
 		{
@@ -415,7 +415,7 @@ public class PawnScript : MonoBehaviour
 	{
 		if(GunRenderer)
 		{
-			GunRenderer.enabled = true && !IsInvisible;
+			GunRenderer.enabled = !IsInvisible;
 		}
 	}
 	public void HideGun()
@@ -603,7 +603,7 @@ public class PawnScript : MonoBehaviour
 			{
 				if(time > 0)
 				{
-					IsInvisible = true && (color != TurnsScript.instance.CurrentPlayerColor);
+					IsInvisible = color != TurnsScript.instance.CurrentPlayerColor;
 				}else
 				{
 					IsInvisible = false;
@@ -786,9 +786,7 @@ public class PawnScript : MonoBehaviour
 	
 	private int SetBoardPosition(int newPositionIndex)
 	{
-		int numberOfPositionsMoved = 0;
-		
-		numberOfPositionsMoved = GetPointsForMovement(PositionIndex, newPositionIndex);
+		int numberOfPositionsMoved = GetPointsForMovement(PositionIndex, newPositionIndex);
 		
 		PositionIndex = newPositionIndex;
 		
@@ -916,10 +914,7 @@ public class PawnScript : MonoBehaviour
 	public static PositionScript Move(PawnScript pawn, int amount)
 	{
 		//move one ahead
-		PositionScript resultPosition = null;
-		resultPosition = pawn.Move(amount, true, 1);
-		
-		return resultPosition;
+		return pawn.Move(amount, true, 1);
 	}
 	
 	public bool IsHome()
@@ -1263,7 +1258,7 @@ public class PawnScript : MonoBehaviour
 			Vector3 indicatorPosition = transform.position;
 			indicatorPosition.y += pawnCollider.bounds.size.y;
 			
-			PointsIndicatorScript newIndicator = (PointsIndicatorScript)Instantiate(pointsIndicatorPrefab, indicatorPosition, Quaternion.identity);
+			PointsIndicatorScript newIndicator = Instantiate(pointsIndicatorPrefab, indicatorPosition, Quaternion.identity);
 			newIndicator.Animate(amount, 1.5f, new Vector2(0, 0.5f));
 		} else
 		{

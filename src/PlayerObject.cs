@@ -386,25 +386,23 @@ public class PlayerObject
         WWW www = new WWW(avatarPath);
         yield return www;
 
+        if (www.error == null)
         {
-            if (www.error == null)
-            {
-                www.LoadImageIntoTexture(texture);
+            www.LoadImageIntoTexture(texture);
 
-                if (((texture == null)) || (PlayerModel.PlayerId == 0) || ((FB.UserId.Length <= 0) && (PlayerProfileScript.instance.DefaultColor == this.PlayerColor)))
-                {
-                    PlayerAvatar = Resources.Load<Sprite>("Sprites/Avatars/avatar");
-                }
-                else if ((texture.width >= PlayerProfileScript.AvatarSpriteSize) && (texture.height >= PlayerProfileScript.AvatarSpriteSize))
-                {
-                    PlayerAvatar = Sprite.Create(texture, new Rect(0, 0, PlayerProfileScript.AvatarSpriteSize, PlayerProfileScript.AvatarSpriteSize), new Vector2());
-                }
-            }
-
-            if ((bool)PlayerAvatar && LudoGameManager.instance.ranking.ContainsKey(this.PlayerColor))
+            if (texture == null || PlayerModel.PlayerId == 0 || (FB.UserId.Length <= 0 && PlayerProfileScript.instance.DefaultColor == this.PlayerColor))
             {
-                this.playerPanel.SetAvatar(PlayerAvatar);
+                PlayerAvatar = Resources.Load<Sprite>("Sprites/Avatars/avatar");
             }
+            else if (texture.width >= PlayerProfileScript.AvatarSpriteSize && texture.height >= PlayerProfileScript.AvatarSpriteSize)
+            {
+                PlayerAvatar = Sprite.Create(texture, new Rect(0, 0, PlayerProfileScript.AvatarSpriteSize, PlayerProfileScript.AvatarSpriteSize), new Vector2());
+            }
+        }
+
+        if (PlayerAvatar != null && LudoGameManager.instance.ranking.ContainsKey(this.PlayerColor))
+        {
+            this.playerPanel.SetAvatar(PlayerAvatar);
         }
     }
 

@@ -65,7 +65,7 @@ public class PositionScript : MonoBehaviour {
         }
         if(indicatorWrapper != null) 
         {
-            Transform indicator = indicatorWrapper.FindChild("Indicator");;
+            Transform indicator = indicatorWrapper.FindChild("Indicator");
 
             GreenIndicator = indicator.FindChild("Quad Green").gameObject;
             CyanIndicator = indicator.FindChild("Quad Cyan").gameObject;
@@ -434,7 +434,6 @@ public class PositionScript : MonoBehaviour {
 				break;
 			}
 
-			bool invalidBooster = false;
 			bool shielded = false;
 			bool ghosted = false;
 
@@ -448,7 +447,7 @@ public class PositionScript : MonoBehaviour {
 			if(Pawns[i].Attribute == PawnAttribute.None && Pawns[i].BoosterRemaining(booster) == 0) {
 				selectedPawn = Pawns[i];
 
-				if(invalidBooster || shielded || ghosted) {
+				if(shielded || ghosted) {
 					selectedPawn = null;
 				}
 

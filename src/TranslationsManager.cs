@@ -42,9 +42,7 @@ public class TranslationsManager : MonoBehaviour
 
 	public static bool UserHasSelectedLangauge()
 	{
-		bool res = false;
-		res = PlayerPrefs.HasKey (PlayerPrefsLanguageKey);
-		return res;
+		return PlayerPrefs.HasKey (PlayerPrefsLanguageKey);
 	}
 
 	static Dictionary<string, string> ParseStringFile(string languageCode)
