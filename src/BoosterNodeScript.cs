@@ -7,13 +7,13 @@ public class BoosterNodeScript : MonoBehaviour {
     public BoosterType type = BoosterType.None;
     private PlayerProfileScript PlayerProfile;
     private BoosterSlotManagerScript BoosterSlotManager;
-    private ChooseBoostersSceneScript SceneSript;
+    private ChooseBoostersSceneScript SceneScript;
     
     // Use this for initialization
     void Start () {
         PlayerProfile = PlayerProfileScript.instance;
         BoosterSlotManager = GameObject.Find("Choose Boosters Scene Manager").GetComponent<BoosterSlotManagerScript>();
-        SceneSript = GameObject.Find("Choose Boosters Scene Manager").GetComponent<ChooseBoostersSceneScript>();
+        SceneScript = GameObject.Find("Choose Boosters Scene Manager").GetComponent<ChooseBoostersSceneScript>();
     }
     
     // Update is called once per frame
@@ -45,12 +45,12 @@ public class BoosterNodeScript : MonoBehaviour {
             break;
         case ChooseBoosterError.NoBoosters:
             {
-                this.SceneSript.ShowPopupWithType(PopupType.NotEnoughBoosters, null, 0f);
+                this.SceneScript.ShowPopupWithType(PopupType.NotEnoughBoosters, null, 0f);
             }
             break;
         case ChooseBoosterError.CanNotChooseTwo:
             {
-                this.SceneSript.ShowPopupWithType(PopupType.CanNotUse2Boosters, null, 0f);
+                this.SceneScript.ShowPopupWithType(PopupType.CanNotUse2Boosters, null, 0f);
             }
             break;
         case ChooseBoosterError.UnknownBooster:
@@ -59,12 +59,12 @@ public class BoosterNodeScript : MonoBehaviour {
             break;
         case ChooseBoosterError.AllBoosterSlotsFull:
             {
-                this.SceneSript.ShowPopupWithType(PopupType.AllBoosterSlotsFull, null, 0f);
+                this.SceneScript.ShowPopupWithType(PopupType.AllBoosterSlotsFull, null, 0f);
             }
             break;
         case ChooseBoosterError.AllBoosterSlotsAndExtraSlotFull:
             {
-                this.SceneSript.ShowPopupWithType(PopupType.AllBoosterSlotsAndAdditionalSlotFull, null, 0f);
+                this.SceneScript.ShowPopupWithType(PopupType.AllBoosterSlotsAndAdditionalSlotFull, null, 0f);
             }
             break;
         }

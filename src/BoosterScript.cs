@@ -89,11 +89,11 @@ public class BoosterScript : MonoBehaviour
 
 			if(sprites != null)
 			{
-				foreach(Sprite tempSrite in sprites)
+				foreach(Sprite tempSprite in sprites)
 				{
-					if(tempSrite.name == imageName)
+					if(tempSprite.name == imageName)
 					{
-						sprite = tempSrite;
+						sprite = tempSprite;
 						break;
 					}
 				}

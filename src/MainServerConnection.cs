@@ -157,10 +157,10 @@ public class MainServerConnection : MonoBehaviour
 				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.ShieldEnd);
 				goto default;
 			case "stickyStart":
-				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.StikyStart);
+				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.StickyStart);
 				goto default;
 			case "stickyEnd":
-				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.StikyEnd);
+				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.StickyEnd);
 				goto default;
 			case "invisibleStart":
 				BoosterManagerScript.OnServerSpecialResponse(evt, BoosterSpecialResponse.InvisibleStart);

@@ -295,26 +295,26 @@ public class PositionScript : MonoBehaviour {
     
     private int ClearPawnsWithDifferentColor(PawnColor color, float delay=0)
     {
-        int deSpawnPawns = 0;
+        int despawnedPawnCount = 0;
         
-        var despwanPawns = new List<PawnScript>();
+        var pawnsToDespawn = new List<PawnScript>();
         
         foreach (var pawn in Pawns) {
             if(pawn.Color != color && pawn.Attribute == PawnAttribute.None) {
-                despwanPawns.Add(pawn);
+                pawnsToDespawn.Add(pawn);
             }
         }
-        foreach (var pawn in despwanPawns) {
+        foreach (var pawn in pawnsToDespawn) {
             pawn.Despawn(null, delay);
         }
         
-        deSpawnPawns = despwanPawns.Count;
+        despawnedPawnCount = pawnsToDespawn.Count;
 		PlayerObject player = PlayerObject.Players[TurnsScript.instance.CurrentTurnColor];
-		player.PawnsHit += despwanPawns.Count;
+		player.PawnsHit += pawnsToDespawn.Count;
 		
-        despwanPawns.Clear();
+        pawnsToDespawn.Clear();
         
-        return deSpawnPawns;
+        return despawnedPawnCount;
     }
 
     public void RemovePawn(PawnScript pawn)
@@ -468,9 +468,9 @@ public class PositionScript : MonoBehaviour {
         return arr;
     }
 
-    public static List<GameObject> GetGameobjectListFromPositionList(List<PositionScript> arg)  {
+    public static List<GameObject> GetGameobjectListFromPositionList(List<PositionScript> positions)  {
         List<GameObject> arr = new List<GameObject>();
-        foreach(var pos in arg) {
+        foreach(var pos in positions) {
             arr.Add (pos.gameObject);
         }
         return arr;

@@ -9,7 +9,7 @@ public class TranslationsManager : MonoBehaviour
 	{
 		get
 		{
-			if (UserHasSelectedLangauge()) {
+			if (UserHasSelectedLanguage()) {
 				language = PlayerPrefs.GetString(PlayerPrefsLanguageKey);
 			}
 			return language;
@@ -40,7 +40,7 @@ public class TranslationsManager : MonoBehaviour
 		}
 	}
 
-	public static bool UserHasSelectedLangauge()
+	public static bool UserHasSelectedLanguage()
 	{
 		return PlayerPrefs.HasKey (PlayerPrefsLanguageKey);
 	}

@@ -20,8 +20,8 @@ public enum BoosterSpecialResponse
 	None = 0,
 	ShieldStart = 1,
 	ShieldEnd = 2,
-	StikyStart = 3,
-	StikyEnd = 4,
+	StickyStart = 3,
+	StickyEnd = 4,
 	InvisibleStart = 5
 }
 
@@ -56,7 +56,7 @@ public enum DiceStateCode
 	Value3 = 4,
 	Value4 = 5,
 	Value5 = 6,
-	Value7 = 7
+	Value6 = 7
 }
 
 public enum DirectionCode

@@ -49,7 +49,7 @@ public class TranslationTests : EngineTest
 			Engine.Frame();
 
 			Assert.Null(Object.FindObjectOfType<TranslationPopup>());
-			Assert.True(TranslationsManager.UserHasSelectedLangauge());
+			Assert.True(TranslationsManager.UserHasSelectedLanguage());
 			Assert.Equal("frFR", TranslationsManager.CurrentLanguage);
 			Assert.Equal("Non, merci", rating.No.text);
 			Assert.Equal("Il ne vous reste plus de bonus de ce type.", ShowNotEnoughBoostersPopup().MainMessage.text);
@@ -66,7 +66,7 @@ public class TranslationTests : EngineTest
 		OpenLanguagePopup().DidPressLanguageButton("xxXX");
 
 		Assert.Equal("enUS", TranslationsManager.CurrentLanguage);
-		Assert.False(TranslationsManager.UserHasSelectedLangauge());
+		Assert.False(TranslationsManager.UserHasSelectedLanguage());
 		Assert.False(GameObject.Find("Canvas").transform.FindChild("Language Popup").gameObject.activeSelf);
 	}
 }
